@@ -88,7 +88,7 @@ namespace DvTelPlayer
             //current camera
             string camera = GetParam("camera");
             // Quotes are stripped so a camera name containing spaces can be passed quoted.
-            param["camera"] = camera.Replace("\"", "");
+            param["camera"] = camera == null ? null : camera.Replace("\"", "");
 
             //preset list
             string lp = GetParam("preset");

@@ -3,19 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO;
-using ApplicationSingleton;
-using SingleSignOn;
 using Utility.ModifyRegistry;
 
 using DVTel.API;
 using DVTel.API.Common;
 using DVTel.API.Entities.SystemObjects;
-using DVTel.API.Entities.SystemObjects.Configuration;
-using DVTel.API.Entities.Repository;
-using DVTel.API.Entities.Repository.Objects;
-using DVTel.API.Entities.Repository.Relations;
 using DVTel.API.Entities.Physical;
-using DVTel.CodeAnalysis;
 
 namespace DvTelPlayer
 {
@@ -489,9 +482,9 @@ namespace DvTelPlayer
                 if (m_PTZClient == null)
                     return;
 
-                // Presets are looked up on the first scene in the list, the same scene
+                // Presets are looked up on the scene of the single tile, the same scene
                 // InitPTZSession acquired.
-                IVideoInSceneEntity scene = m_videoInScenes[0] as IVideoInSceneEntity;
+                IVideoInSceneEntity scene = ((TilePanel)picLive.Controls[0]).Entity as IVideoInSceneEntity;
                 foreach (IPtzPresetEntity preset in scene.PTZMotor.PtzPresets.Values)
                 {
                     if (preset.PtzNumber == iPreset)
@@ -543,8 +536,8 @@ namespace DvTelPlayer
 
             ArrangeTiles(view);
 
-            // Single view plays the text in txtCamera and opens PTZ on the first scene in the
-            // list. Multi views drop any PTZ session and queue every cell index for PlayNextCell.
+            // Single view plays the text in txtCamera and opens PTZ on the scene it plays. Multi
+            // views drop any PTZ session and queue every cell index for PlayNextCell.
             if (view == 1)
             {
                 cells.Clear();
@@ -553,7 +546,7 @@ namespace DvTelPlayer
 
                 //Init PTZ Session
                 if (m_videoInScenes.Count > 0)
-                    InitPTZSession(m_videoInScenes[0] as IDisplayableEntity);
+                    InitPTZSession(((TilePanel)picLive.Controls[0]).Entity);
             }
             else
             {
@@ -1122,7 +1115,7 @@ namespace DvTelPlayer
                         if (m.LParam.ToInt32() == 0)
                         {
                             ModifyRegistry Registry = new ModifyRegistry();
-                            Registry.SubKey = "SOFTWARE\\WELDAVIK\\DVTelViewer";
+                            Registry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
                             txtCamera.Text = Registry.Read("Camera");
                             m.Result = new IntPtr(1);
                         }

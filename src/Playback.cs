@@ -5,7 +5,6 @@ using DVTel.API.Common;
 using DVTel.API.Entities.SystemObjects;
 using DVTel.API.Entities.Physical;
 using DVTel.API.Entities.Physical.Enums;
-using DVTel.API.Entities.Physical.Localization;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Utility.ModifyRegistry;
@@ -97,7 +96,7 @@ namespace DvTelPlayer
                 this.tt.SetToolTip(this.btnBack, Global.GetToolTip(1020));
                 this.tt.SetToolTip(this.btnForward, Global.GetToolTip(1021));
                 this.tt.SetToolTip(this.btnPause, Global.GetToolTip(1022));
-                this.tt.SetToolTip(this.btnFF, Global.GetToolTip(1023));
+                this.tt.SetToolTip(this.btnFF, Global.GetToolTip(1025));
                 this.tt.SetToolTip(this.btnGoto, Global.GetToolTip(1029));
                 this.tt.SetToolTip(this.dtpDate, Global.GetToolTip(1026));
                 this.tt.SetToolTip(this.dtpTime, Global.GetToolTip(1027));
@@ -646,7 +645,7 @@ namespace DvTelPlayer
 
         private void SetToolTipForSlide(int speed)
         {
-            // Each slider position reuses the tooltip of its button. Position 2 has its own text.
+            // Each slider position reuses the tooltip of its button.
             if (this.sdSpeed.Value == -1)
             {
                 this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(1020));
@@ -722,7 +721,7 @@ namespace DvTelPlayer
             // stops playback.
             TilePanel pn = (TilePanel)this.picPlayBack.Controls[0];
             pn.RemoveVideo();
-            string setting = new ModifyRegistry() { SubKey = "SOFTWARE\\WELDAVIK\\DVTelViewer" }.Read("SWITCH");
+            string setting = new ModifyRegistry() { SubKey = "SOFTWARE\\DDS\\DVTelViewer" }.Read("SWITCH");
 
             // A missing value converts to 0. A non-numeric value throws. Unless SWITCH is 1,
             // closing a visible window only minimises it; closing while minimised proceeds.
