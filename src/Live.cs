@@ -25,6 +25,12 @@ namespace DvTelPlayer
         bool switching = false;
         bool initialized = false;
 
+        /// <summary>
+        /// Set while ReturnToNormal shows the form, so a Resize raised while it is still minimized
+        /// does not hide it again.
+        /// </summary>
+        bool restoring = false;
+
         loginDelegate m_loginDelegate = null;
 
         /// <summary>
@@ -150,12 +156,15 @@ namespace DvTelPlayer
 
                 // Minimizing hides the form and leaves only the tray icon. ReturnToNormal and the
                 // tray handlers call Show to bring it back.
-                if (FormWindowState.Minimized == this.WindowState)
+                if (FormWindowState.Minimized == this.WindowState && !restoring)
                 {
                     notifyIcon1.BalloonTipText = "DVTEL Viewer";
                     notifyIcon1.Text = "DVTEL Viewer";
                     notifyIcon1.Visible = true;
-                    this.Hide();
+                    // Show raises Resize before the form is visible again; hiding it then would
+                    // undo the Show.
+                    if (this.Visible)
+                        this.Hide();
                 }
                 else
                     notifyIcon1.Visible = false;
@@ -836,13 +845,16 @@ namespace DvTelPlayer
         }
 
         /// <summary>
-        /// Only PTZ-enabled scenes get a session. The old session is ended before a new one is
-        /// acquired, and the PTZ group is enabled only while a client is held.
+        /// Only PTZ-enabled scenes get a session. The old session is ended first, whatever the
+        /// scene, and the PTZ group is enabled only while a client is held.
         /// </summary>
         private void InitPTZSession(IDisplayableEntity entity)
         {
             try
             {
+                //end previous session
+                EndPTZSession();
+
                 IVideoInSceneEntity scene = entity as IVideoInSceneEntity;
                 if (scene == null)
                     return;
@@ -851,8 +863,6 @@ namespace DvTelPlayer
                     return;
 
                 Log("Starting PTZ Session...");
-                //end previous session
-                EndPTZSession();
 
                 IDeviceAPI deviceAPI = LoginManager.Instance.DvtelSystem.GetAPI<IDeviceAPI>();
                 IPTZClient ptzClient = deviceAPI.AcquirePTZControl(scene);
@@ -1207,9 +1217,11 @@ namespace DvTelPlayer
         /// </summary>
         private void ReturnToNormal()
         {
+            restoring = true;
             this.Show();
             if (this.WindowState == FormWindowState.Minimized)
                 this.WindowState = FormWindowState.Normal;
+            restoring = false;
             
            
 
