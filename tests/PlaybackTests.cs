@@ -72,6 +72,7 @@ namespace DvTelPlayer.Tests
                 Ui.On(() => slider.Value = -1);
                 Assert.EndsWith("rewind x1\ndigital zoom 0", Video(playback));
                 Assert.Equal("Rewind", Ui.On(() => Ui.Get<ToolTip>(playback, "tt").GetToolTip(slider)));
+                Assert.Equal("Fast forward", Ui.On(() => Ui.Get<ToolTip>(playback, "tt").GetToolTip(Ui.Get<Button>(playback, "btnFF"))));
             }
             finally
             {
