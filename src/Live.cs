@@ -161,10 +161,7 @@ namespace DvTelPlayer
                     notifyIcon1.BalloonTipText = "DVTEL Viewer";
                     notifyIcon1.Text = "DVTEL Viewer";
                     notifyIcon1.Visible = true;
-                    // Show raises Resize before the form is visible again; hiding it then would
-                    // undo the Show.
-                    if (this.Visible)
-                        this.Hide();
+                    this.Hide();
                 }
                 else
                     notifyIcon1.Visible = false;
