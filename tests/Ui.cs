@@ -83,9 +83,14 @@ namespace DvTelPlayer.Tests
             return On(() => { T form = new T(); form.Show(); return form; });
         }
 
+        /// <summary>
+        /// Ends the window and its login, as the end of the program's process does, so the next
+        /// window's login does not carry the closed one's event subscriptions.
+        /// </summary>
         public static void Close(Form form)
         {
             On(() => form.Dispose());
+            LoginManager.Instance.Logoff();
         }
 
         public static T Get<T>(object owner, string field)
