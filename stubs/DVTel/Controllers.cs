@@ -83,7 +83,7 @@ namespace DVTel.API.Entities.Physical
     {
         private readonly DvtelSystem m_system;
         private readonly VideoInSceneEntity m_camera;
-        private readonly Label m_control;
+        private readonly VideoLabel m_control;
         private int m_zoomSteps;
 
         public event FirstFrameDelegate FirstFrameReady;
@@ -92,7 +92,7 @@ namespace DVTel.API.Entities.Physical
         {
             m_system = system;
             m_camera = camera;
-            m_control = new Label();
+            m_control = new VideoLabel();
             m_control.Dock = DockStyle.Fill;
             m_control.TextAlign = ContentAlignment.MiddleCenter;
             m_control.BackColor = Color.Black;
@@ -147,6 +147,24 @@ namespace DVTel.API.Entities.Physical
                 m_control.BeginInvoke((MethodInvoker)m_control.Dispose);
             else
                 m_control.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The video's control: like a video window, it takes the focus, and with it the mouse wheel,
+    /// when it is clicked.
+    /// </summary>
+    public class VideoLabel : Label
+    {
+        public VideoLabel()
+        {
+            SetStyle(ControlStyles.Selectable, true);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            Focus();
+            base.OnMouseDown(e);
         }
     }
 
