@@ -62,10 +62,11 @@ namespace DvTelPlayer
             if (type == "console")
             {
                 // Skips "exe" plus two more characters, e.g. the closing quote and space in
-                // "…Player.exe" /ip …, so parsing starts at the first '/'.
+                // "…Player.exe" /ip …, so parsing starts at the first '/'. A command line that
+                // ends before them has no switches.
                 int p = System.Environment.CommandLine.IndexOf("exe");
 
-                commandline = System.Environment.CommandLine.Substring(p + 5);
+                commandline = System.Environment.CommandLine.Length > p + 5 ? System.Environment.CommandLine.Substring(p + 5) : "";
             }
             else
             {
@@ -245,6 +246,7 @@ namespace DvTelPlayer
                             tooltips[k] = v;
                     }
                 }
+                sr.Close();
             }
             catch (Exception e)
             {

@@ -188,7 +188,7 @@ namespace DvTelPlayer
         {
             if (success != null)
             {
-                Log(success.ToString());
+                Invoke((ThreadStart)(() => Log(success.ToString())));
                 shouldRetry = true;
                 return;
             }
@@ -515,63 +515,69 @@ namespace DvTelPlayer
                 return;
 
             switching = true;
-
-            Log("Switching to " + view.ToString() + " view mode...");
-
-            btnView1.Checked = false;
-            btnView4.Checked = false;
-            btnView9.Checked = false;
-            btnView16.Checked = false;
-            switch (view)
+            try
             {
-                case 1: btnView1.Checked = true; break;
-                case 4: btnView4.Checked = true; break;
-                case 9: btnView9.Checked = true; break;
-                case 16: btnView16.Checked = true; break;
-            }
+                Log("Switching to " + view.ToString() + " view mode...");
 
-            //Remove all videos (reset all cells)
-            RemoveAllVideos();
+                btnView1.Checked = false;
+                btnView4.Checked = false;
+                btnView9.Checked = false;
+                btnView16.Checked = false;
+                switch (view)
+                {
+                    case 1: btnView1.Checked = true; break;
+                    case 4: btnView4.Checked = true; break;
+                    case 9: btnView9.Checked = true; break;
+                    case 16: btnView16.Checked = true; break;
+                }
 
-            //create cells
-            for (int i = 0; i < view; i++)
-            {
-                TilePanel tile = new TilePanel();
-                picLive.Controls.Add(tile);
-            }
+                //Remove all videos (reset all cells)
+                RemoveAllVideos();
 
-            ArrangeTiles(view);
-
-            // Single view plays the text in txtCamera and opens PTZ on the scene it plays. Multi
-            // views drop any PTZ session and queue every cell index for PlayNextCell.
-            if (view == 1)
-            {
-                cells.Clear();
-                string camera = this.txtCamera.Text;
-                Play(camera, 0);
-
-                //Init PTZ Session
-                if (m_videoInScenes.Count > 0)
-                    InitPTZSession(((TilePanel)picLive.Controls[0]).Entity);
-            }
-            else
-            {
-                //end Session
-                EndPTZSession();
-                cells.Clear();
+                //create cells
                 for (int i = 0; i < view; i++)
-                    cells.Add(i);
+                {
+                    TilePanel tile = new TilePanel();
+                    picLive.Controls.Add(tile);
+                }
 
-                PlayNextCell();
+                ArrangeTiles(view);
+
+                // Single view plays the text in txtCamera and opens PTZ on the scene it plays. Multi
+                // views drop any PTZ session and queue every cell index for PlayNextCell.
+                if (view == 1)
+                {
+                    cells.Clear();
+                    string camera = this.txtCamera.Text;
+                    Play(camera, 0);
+
+                    //Init PTZ Session
+                    if (m_videoInScenes.Count > 0)
+                        InitPTZSession(((TilePanel)picLive.Controls[0]).Entity);
+                }
+                else
+                {
+                    //end Session
+                    EndPTZSession();
+                    cells.Clear();
+                    for (int i = 0; i < view; i++)
+                        cells.Add(i);
+
+                    PlayNextCell();
+                }
+
+                Log("done.");
             }
-
-            Log("done.");
-            switching = false;
+            finally
+            {
+                // Reset even when the switch throws, e.g. before login, so later switches run.
+                switching = false;
+            }
         }
         
         /// <summary>
         /// Stops video in every tile, then waits a second with messages pumped before the tiles are
-        /// removed. Every child of picLive must be a TilePanel.
+        /// removed and disposed. Every child of picLive must be a TilePanel.
         /// </summary>
         public void RemoveAllVideos()
         {
@@ -588,7 +594,9 @@ namespace DvTelPlayer
             catch
             { }
 
-            picLive.Controls.Clear();
+            // Disposing a tile also takes it out of picLive.
+            while (picLive.Controls.Count > 0)
+                picLive.Controls[0].Dispose();
         }
 
         /// <summary>
@@ -807,7 +815,8 @@ namespace DvTelPlayer
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine("SetNavigationTree: " + ex.Message, ex);
+                Log(ex.Message);
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -968,11 +977,14 @@ namespace DvTelPlayer
                 if (controller.StreamDetailsStatus != DVTel.API.Entities.Physical.Enums.StreamStatus.StreamOK)
                 {
                     Console.WriteLine("Failed playing - " + controller.StreamDetailsStatus);
+                    // No frame will follow, so the failure goes to the handler, which starts the
+                    // next queued cell.
+                    controller_NewKeyFrame(controller, Guid.Empty);
                     return;
                }
 
-                // If an I-frame already arrived, the event will not fire again, so the handler is
-                // detached and called directly.
+                // If an I-frame already arrived, the event may not fire again, so the handler is
+                // detached and called directly; a second notice of that frame is dropped there.
                 if (controller is IVideoController)
                 {
                     IVideoController videoController = (IVideoController)controller;
@@ -988,7 +1000,8 @@ namespace DvTelPlayer
         }
 
         /// <summary>
-        /// Runs when a stream's first key frame arrives, or directly once an I-frame is already in.
+        /// Runs when a stream's first key frame arrives, or directly once an I-frame is already in
+        /// or the stream failed to start.
         /// It may come from a worker thread, so it re-posts itself to the UI thread through the
         /// status strip.
         /// </summary>
@@ -1024,6 +1037,10 @@ namespace DvTelPlayer
                 }
             }
 
+            // The event and ReceivedIFrame can both tell of the first frame. The second notice
+            // finds the tile already showing this controller and stops here.
+            if (tile != null && tile.VideoController == controller)
+                return;
 
             if (tile != null)
             {

@@ -37,9 +37,8 @@ namespace DvTelPlayer
                     file = Application.StartupPath + "\\" + file;
                 }
                 
-                StreamWriter sw = File.AppendText( file);
-                sw.WriteLine(DateTime.Now.ToString() + ": " + message);
-                sw.Close();
+                using (StreamWriter sw = File.AppendText( file))
+                    sw.WriteLine(DateTime.Now.ToString() + ": " + message);
 
                 if (output_console)
                     Console.WriteLine(DateTime.Now.ToString() + ": " + message);

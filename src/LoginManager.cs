@@ -111,7 +111,8 @@ namespace DvTelPlayer
                     m_stPassword = stPassword;
 
                     // Subscribed before Login starts so a completion raised during the call is not
-                    // missed.
+                    // missed. A subscription left by a failed attempt is dropped first.
+                    DvtelSystemsManagerProvider.Instance.DvtelSystemsManager.DvtelSystemWasLoggedIn -= new DvtelSystemWasLoggedInHandler(OnDvtelSystemWasLoggedIn);
                     DvtelSystemsManagerProvider.Instance.DvtelSystemsManager.DvtelSystemWasLoggedIn += new DvtelSystemWasLoggedInHandler(OnDvtelSystemWasLoggedIn);
                     DvtelSystemsManagerProvider.Instance.DvtelSystemsManager.Login(
                             stDirectory,

@@ -205,11 +205,13 @@ namespace DvTelPlayer
                 this.changing = false;
                 this.Log("Playing from " + startTime.ToString("yyyy-MM-dd HH:mm:ss") + " on channel " + ((int)(i + 1)).ToString() + "...");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // With m_archive null, every transport button and the slider do nothing until a
                 // Goto succeeds.
                 m_archive = null;
+                this.Log(ex.Message);
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -235,7 +237,7 @@ namespace DvTelPlayer
             }
             else
             {
-                this.Log(success.ToString());
+                this.Invoke(new System.Threading.ThreadStart(() => this.Log(success.ToString())));
                 shouldRetry = true;
             }
         }
@@ -526,7 +528,7 @@ namespace DvTelPlayer
 
                 // Selects the first camera whose name contains the "camera" parameter. This is a
                 // substring match, so "1" also matches "Cam 10" if that is listed first. If
-                // nothing matches, i ends equal to Count.
+                // nothing matches, the first camera is selected, as Live plays it.
                 int i;
                 for (i = 0; i < this.m_videoInScenes.Count; i++)
                 {
@@ -534,6 +536,11 @@ namespace DvTelPlayer
                     {
                         break;
                     }
+                }
+
+                if (i == this.m_videoInScenes.Count)
+                {
+                    i = 0;
                 }
 
                 this.comCamera.SelectedIndex = i;
@@ -548,7 +555,8 @@ namespace DvTelPlayer
             }
             catch (Exception ex)
             {
-                Console.WriteLine("SetNavigationTree: " + ex.Message, ex);
+                this.Log(ex.Message);
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -578,7 +586,8 @@ namespace DvTelPlayer
         private void AsyncDisplayController(IStreamController controller)
         {
             // Subscribed before Initialize so the event is not missed. If an I-frame already
-            // arrived during Initialize, the handler is detached and called directly.
+            // arrived during Initialize, the handler is detached and called directly; a second
+            // notice of that frame is dropped there.
             controller.FirstFrameReady += new FirstFrameDelegate(this.controller_NewKeyFrame);
             controller.Initialize();
 
@@ -612,6 +621,13 @@ namespace DvTelPlayer
             }
 
             TilePanel pn = (TilePanel)this.picPlayBack.Controls[0];
+
+            // The event and ReceivedIFrame can both tell of the first frame. The second notice
+            // finds the panel already showing this controller and stops here.
+            if (pn.VideoController == controller)
+            {
+                return;
+            }
 
             ((IStreamController)controller).FirstFrameReady -= this.controller_NewKeyFrame;
 

@@ -48,8 +48,9 @@ namespace DvTelPlayer.Tests
                 int playing = Math.Min(cells, Ui.Cameras.Length);
                 Assert.True(Ui.Until(() => Ui.Playing(live, "picLive", playing - 1) != null, 30));
                 System.Threading.Thread.Sleep(1500);
+                // 06 Dark is offline: its cell stays empty and the cells after it still play.
                 for (int i = 0; i < cells; i++)
-                    Assert.Equal(i < playing ? Ui.Cameras[i] : null, Ui.Playing(live, "picLive", i));
+                    Assert.Equal(i < playing && Ui.Cameras[i] != "06 Dark" ? Ui.Cameras[i] : null, Ui.Playing(live, "picLive", i));
 
                 TilePanel[] tiles = Enumerable.Range(0, cells).Select(i => Ui.Tile(live, "picLive", i)).ToArray();
                 Assert.Equal(columns, tiles.Select(t => t.Left).Distinct().Count());
@@ -58,6 +59,43 @@ namespace DvTelPlayer.Tests
             }
             finally
             {
+                Ui.Close(live);
+            }
+        }
+
+        [Fact]
+        public void SingleViewChosenBeforeLoginStillPlaysAfterIt()
+        {
+            Ui.Args(Ui.Login + "/camera 3");
+            Live live = Ui.On(() => new Live());
+            try
+            {
+                // With no camera list yet, Play reports the failure in a message box.
+                Assert.True(Ui.Dismiss(() => { try { Ui.Get<CheckBox>(live, "btnView1").Checked = false; } catch (NullReferenceException) { } }));
+                Ui.On(() => live.Show());
+                Assert.True(Ui.Until(() => Ui.Playing(live, "picLive", 0) == "03 Yard"));
+            }
+            finally
+            {
+                Ui.Close(live);
+            }
+        }
+
+        [Fact]
+        public void AnUnwritableCameraListIsReported()
+        {
+            string list = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "camerasList.txt");
+            File.Delete(list);
+            Directory.CreateDirectory(list);
+            Live live = Ui.Show<Live>(Ui.Login + "/camera 1");
+            try
+            {
+                Assert.True(Ui.Dismiss());
+                Assert.Contains("camerasList.txt", Ui.On(() => Ui.Get<ToolStripStatusLabel>(live, "lbStatus").Text));
+            }
+            finally
+            {
+                Directory.Delete(list);
                 Ui.Close(live);
             }
         }

@@ -50,6 +50,21 @@ namespace DvTelPlayer.Tests
         }
 
         [Fact]
+        public void ACameraThatMatchesNoneStartsTheFirst()
+        {
+            Playback playback = Start("9");
+            try
+            {
+                Assert.Equal("01 Gate", Ui.Playing(playback, "picPlayBack", 0));
+                Assert.True(Ui.On(() => Ui.Get<GroupBox>(playback, "g").Enabled));
+            }
+            finally
+            {
+                Ui.Close(playback);
+            }
+        }
+
+        [Fact]
         public void TransportButtonsSetTheArchiveAndTheSliderFollowsAndDrivesThem()
         {
             Playback playback = Start("1");

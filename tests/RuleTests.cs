@@ -103,25 +103,30 @@ namespace DvTelPlayer.Tests
         }
 
         [Fact]
-        public void WrongPasswordReachesLoggedInAndLogsNoSystemIn()
+        public void WrongPasswordReachesLoggedInAndLogsNoSystemInAndTheNextLoginOnce()
         {
             Ui.Args(Ui.Login);
             string directory = null;
             Exception failure = null;
-            LoggedInHandler handler = (d, e) => { directory = d; failure = e; };
+            int calls = 0;
+            LoggedInHandler handler = (d, e) => { directory = d; failure = e; calls++; };
             LoginManager.Instance.LoggedIn += handler;
             try
             {
                 LoginManager.Instance.Login("127.0.0.1", "admin", "wrong");
+                Assert.Null(directory);
+                Assert.Equal("Wrong user name or password.", ((IDVTelException)failure).UserMessage);
+                Assert.False(DvtelSystemsManagerProvider.Instance.DvtelSystemsManager.IsDvtelSystemLoggedIn("127.0.0.1", "admin", "wrong"));
+
+                LoginManager.Instance.Login("127.0.0.1", "viewer", "1234");
+                Assert.Equal("127.0.0.1", directory);
+                Assert.Equal(2, calls);
             }
             finally
             {
                 LoginManager.Instance.LoggedIn -= handler;
+                LoginManager.Instance.Logoff();
             }
-
-            Assert.Null(directory);
-            Assert.Equal("Wrong user name or password.", ((IDVTelException)failure).UserMessage);
-            Assert.False(DvtelSystemsManagerProvider.Instance.DvtelSystemsManager.IsDvtelSystemLoggedIn("127.0.0.1", "admin", "wrong"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,14 +18,14 @@ namespace DvTelPlayer.Tests
     static class Ui
     {
         public const string Login = "ip 127.0.0.1 /user admin /password secret ";
-        public static readonly string[] Cameras = { "01 Gate", "02 Hall", "03 Yard", "04 Store", "05 Roof" };
+        public static readonly string[] Cameras = { "01 Gate", "02 Hall", "03 Yard", "04 Store", "05 Roof", "06 Dark", "07 Dock" };
         private static readonly Control ms_invoker;
 
         static Ui()
         {
             string directory = Path.Combine(Path.GetTempPath(), "dvtel-tests-directory.txt");
-            File.WriteAllText(directory, "directory 127.0.0.1\nuser admin secret\ncamera ptz:1,2 01 Gate\ncamera fixed 02 Hall\n"
-                + "camera ptz:3,4 03 Yard\ncamera fixed 04 Store\ncamera fixed 05 Roof\n");
+            File.WriteAllText(directory, "directory 127.0.0.1\nuser admin secret\nuser viewer 1234\ncamera ptz:1,2 01 Gate\ncamera fixed 02 Hall\n"
+                + "camera ptz:3,4 03 Yard\ncamera fixed 04 Store\ncamera fixed 05 Roof\ncamera offline 06 Dark\ncamera fixed 07 Dock\n");
             Environment.SetEnvironmentVariable("DVTEL_DIRECTORY", directory);
             Directory.CreateDirectory("c:");
             LoginManager.InitDVTelSDK();
@@ -77,6 +78,26 @@ namespace DvTelPlayer.Tests
             return true;
         }
 
+        /// <summary>
+        /// Starts the work, if any, without waiting for it, then waits for a message box, closes it
+        /// and waits for the work to end. Gives false when none shows.
+        /// </summary>
+        public static bool Dismiss(Action work = null)
+        {
+            IAsyncResult done = work == null ? null : ms_invoker.BeginInvoke(work);
+            if (!Until(() => Boxes().Length > 0))
+                return false;
+            On(() => Boxes()[0].Close());
+            if (done != null)
+                ms_invoker.EndInvoke(done);
+            return true;
+        }
+
+        private static Form[] Boxes()
+        {
+            return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
+        }
+
         public static T Show<T>(string commandline) where T : Form, new()
         {
             Args(commandline);
@@ -85,10 +106,12 @@ namespace DvTelPlayer.Tests
 
         /// <summary>
         /// Ends the window and its login, as the end of the program's process does, so the next
-        /// window's login does not carry the closed one's event subscriptions.
+        /// window's login does not carry the closed one's event subscriptions. A message box left
+        /// open by a failed test is closed first.
         /// </summary>
         public static void Close(Form form)
         {
+            On(() => Array.ForEach(Boxes(), box => box.Close()));
             On(() => form.Dispose());
             LoginManager.Instance.Logoff();
         }

@@ -109,19 +109,21 @@ namespace DVTel.API.Entities.Physical
         public bool Deinterlacing { get; set; }
 
         /// <summary>
-        /// Starts the stream and gives one first-frame notice: the event when it has a handler,
-        /// else ReceivedIFrame.
+        /// Starts the stream. Its first frame arrives during the call: it sets ReceivedIFrame and
+        /// raises FirstFrameReady. An offline camera's stream does not start.
         /// </summary>
         public void Initialize()
         {
+            if (m_camera.Offline)
+                return;
+
             StreamDetailsStatus = StreamStatus.StreamOK;
             m_system.RaiseStreaming(m_camera);
 
+            ReceivedIFrame = true;
             FirstFrameDelegate firstFrameReady = FirstFrameReady;
             if (firstFrameReady != null)
                 firstFrameReady(this, Guid.NewGuid());
-            else
-                ReceivedIFrame = true;
         }
 
         public void ZoomBySteps(int steps)

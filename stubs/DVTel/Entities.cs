@@ -90,8 +90,8 @@ namespace DVTel.API.Entities.SystemObjects
     }
 
     /// <summary>
-    /// A camera line's kind is "fixed", or "ptz" with its preset numbers after a colon, as in
-    /// "ptz:1,2,3".
+    /// A camera line's kind is "fixed", "offline" (its stream never starts), or "ptz" with its
+    /// preset numbers after a colon, as in "ptz:1,2,3".
     /// </summary>
     public class VideoInSceneEntity : ConfigurationEntity, IVideoInSceneEntity, IPtzMotorEntity
     {
@@ -100,6 +100,7 @@ namespace DVTel.API.Entities.SystemObjects
             Logger = logger;
             Status = "idle";
             IsPtzEnabled = kind.StartsWith("ptz");
+            Offline = kind == "offline";
             List<IPtzPresetEntity> presets = new List<IPtzPresetEntity>();
             int colon = kind.IndexOf(':');
             if (IsPtzEnabled && colon > 0)
@@ -115,6 +116,7 @@ namespace DVTel.API.Entities.SystemObjects
         public IReadonlyEntitiesCollection<IPtzPresetEntity> PtzPresets { get; private set; }
         public IConfigurationEntity Logger { get; private set; }
         internal string Status { get; set; }
+        internal bool Offline { get; private set; }
     }
 
     public class EntityStatusEventEntity : ConfigurationEntity, IEntityStatusEventEntity
