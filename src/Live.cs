@@ -89,21 +89,21 @@ namespace DvTelPlayer
 
                 Global.LoadTooltips();
 
-                tt.SetToolTip(btnView1, Global.GetToolTip(1011));
-                tt.SetToolTip(btnView4, Global.GetToolTip(1013));
-                tt.SetToolTip(btnView9, Global.GetToolTip(1014));
-                tt.SetToolTip(btnView16, Global.GetToolTip(1015));
-                tt.SetToolTip(btnZoomin, Global.GetToolTip(1006));
-                tt.SetToolTip(btnZoomout, Global.GetToolTip(1007));
-                tt.SetToolTip(btnFocusFar, Global.GetToolTip(1008));
-                tt.SetToolTip(btnFocusNear, Global.GetToolTip(1009));
-                tt.SetToolTip(btnPTZUp, Global.GetToolTip(1005));
-                tt.SetToolTip(btnPTZLeft, Global.GetToolTip(1000));
-                tt.SetToolTip(btnPTZDown, Global.GetToolTip(1001));
-                tt.SetToolTip(btnPTZRight, Global.GetToolTip(1002));
-                tt.SetToolTip(btnPrev, Global.GetToolTip(1030));
-                tt.SetToolTip(btnNext, Global.GetToolTip(1031));
-                tt.SetToolTip(comPreset, Global.GetToolTip(1003));
+                tt.SetToolTip(btnView1, Global.GetToolTip(Global.IDR_btnView1));
+                tt.SetToolTip(btnView4, Global.GetToolTip(Global.IDR_btnView4));
+                tt.SetToolTip(btnView9, Global.GetToolTip(Global.IDR_btnView9));
+                tt.SetToolTip(btnView16, Global.GetToolTip(Global.IDR_btnView16));
+                tt.SetToolTip(btnZoomin, Global.GetToolTip(Global.IDR_btnZOOMIN));
+                tt.SetToolTip(btnZoomout, Global.GetToolTip(Global.IDR_btnZOOMOUT));
+                tt.SetToolTip(btnFocusFar, Global.GetToolTip(Global.IDR_btnFOCUSFAR));
+                tt.SetToolTip(btnFocusNear, Global.GetToolTip(Global.IDR_btnFOCUSNEAR));
+                tt.SetToolTip(btnPTZUp, Global.GetToolTip(Global.IDR_btnUP));
+                tt.SetToolTip(btnPTZLeft, Global.GetToolTip(Global.IDR_btnLEFT));
+                tt.SetToolTip(btnPTZDown, Global.GetToolTip(Global.IDR_btnDOWN));
+                tt.SetToolTip(btnPTZRight, Global.GetToolTip(Global.IDR_btnRIGHT));
+                tt.SetToolTip(btnPrev, Global.GetToolTip(Global.IDR_btnPrev));
+                tt.SetToolTip(btnNext, Global.GetToolTip(Global.IDR_btnNext));
+                tt.SetToolTip(comPreset, Global.GetToolTip(Global.IDC_CBPRESET));
 
                 //PTZ Presets
                 comPreset.Items.Clear();
@@ -123,7 +123,7 @@ namespace DvTelPlayer
                 Application.DoEvents();
 
                 //Start up
-                PostMessage(this.Handle, 1125, IntPtr.Zero, IntPtr.Zero);
+                PostMessage(this.Handle, Global.WM_INIT, IntPtr.Zero, IntPtr.Zero);
             }
             catch (Exception ex)
             {
@@ -1079,7 +1079,7 @@ namespace DvTelPlayer
                 {
                     myRegistry.Write("Camera", m_videoInScenes.Values[cell].Name);
                     IntPtr lparam = new IntPtr(cell);
-                    PostMessage(this.Handle, 1126, cellPointptr, lparam);
+                    PostMessage(this.Handle, Global.WM_PLAY, cellPointptr, lparam);
                 }
 
             }
@@ -1116,13 +1116,13 @@ namespace DvTelPlayer
                         base.DefWndProc(ref m);
                         break;
 
-                    case 1125:
+                    case Global.WM_INIT:
                         Connect();
                         break;
 
                     // PlayNextCell stores the camera name in the registry just before posting this
                     // message, so the name read here belongs to that cell.
-                    case 1126:
+                    case Global.WM_PLAY:
                         //Get Camera
                         ModifyRegistry myRegistry = new ModifyRegistry();
                         myRegistry.SubKey = "SOFTWARE\\WELDAVIK\\DVTelViewer";
@@ -1135,8 +1135,8 @@ namespace DvTelPlayer
 
                     // LParam 0 loads the camera named in the registry into txtCamera and returns 1
                     // to the sender. Once initialized, that text change switches to single view.
-                    case 1124:
-                        if (m.LParam.ToInt32() == 0)
+                    case Global.WM_CAMERA:
+                        if (m.LParam.ToInt32() == Global.VIEWER_MODE_LIVE)
                         {
                             ModifyRegistry Registry = new ModifyRegistry();
                             Registry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
@@ -1152,7 +1152,7 @@ namespace DvTelPlayer
                         }
                         break;
 
-                    case 1127:
+                    case Global.WM_RETURN:
                         ReturnToNormal();
                         break;
 

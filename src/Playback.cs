@@ -17,9 +17,9 @@ namespace DvTelPlayer
         /// Private window message ids above WM_USER (1024). Other instances post them to this
         /// window, so the values must match on both sides.
         /// </summary>
-        private const int TIME_TO_CONNECT = 1125;
-        private const int NEW_INSTANCE_FROM_BACKUP = 1124;
-        private const int RETURN_TO_NORMAL = 1127;
+        private const int TIME_TO_CONNECT = Global.WM_INIT;
+        private const int NEW_INSTANCE_FROM_BACKUP = Global.WM_CAMERA;
+        private const int RETURN_TO_NORMAL = Global.WM_RETURN;
 
         /// <summary>
         /// Guards against re-entry between the speed slider and the transport buttons. While it is
@@ -93,15 +93,15 @@ namespace DvTelPlayer
                 
                 //define tooltip
                 Global.LoadTooltips();
-                this.tt.SetToolTip(this.btnBack, Global.GetToolTip(1020));
-                this.tt.SetToolTip(this.btnForward, Global.GetToolTip(1021));
-                this.tt.SetToolTip(this.btnPause, Global.GetToolTip(1022));
-                this.tt.SetToolTip(this.btnFF, Global.GetToolTip(1025));
-                this.tt.SetToolTip(this.btnGoto, Global.GetToolTip(1029));
-                this.tt.SetToolTip(this.dtpDate, Global.GetToolTip(1026));
-                this.tt.SetToolTip(this.dtpTime, Global.GetToolTip(1027));
-                this.tt.SetToolTip(this.comCamera, Global.GetToolTip(1028));
-                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(1021));
+                this.tt.SetToolTip(this.btnBack, Global.GetToolTip(Global.IDC_btnBack));
+                this.tt.SetToolTip(this.btnForward, Global.GetToolTip(Global.IDC_btnForward));
+                this.tt.SetToolTip(this.btnPause, Global.GetToolTip(Global.IDC_btnPause));
+                this.tt.SetToolTip(this.btnFF, Global.GetToolTip(Global.IDC_btnFastForward));
+                this.tt.SetToolTip(this.btnGoto, Global.GetToolTip(Global.IDC_btnGoto));
+                this.tt.SetToolTip(this.dtpDate, Global.GetToolTip(Global.IDC_DATA));
+                this.tt.SetToolTip(this.dtpTime, Global.GetToolTip(Global.IDC_TIME));
+                this.tt.SetToolTip(this.comCamera, Global.GetToolTip(Global.IDC_cbCamera));
+                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(Global.IDC_btnForward));
 
                 this.Text = "DVTelViewer";
                 // Setting Minimum, Maximum and Value raises ValueChanged. The guard keeps those
@@ -664,19 +664,19 @@ namespace DvTelPlayer
             // Each slider position reuses the tooltip of its button.
             if (this.sdSpeed.Value == -1)
             {
-                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(1020));
+                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(Global.IDC_btnBack));
             }
             else if (this.sdSpeed.Value == 0)
             {
-                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(1022));
+                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(Global.IDC_btnPause));
             }
             else if (this.sdSpeed.Value == 1)
             {
-                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(1021));
+                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(Global.IDC_btnForward));
             }
             else if (this.sdSpeed.Value == 2)
             {
-                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(1025));
+                this.tt.SetToolTip(this.sdSpeed, Global.GetToolTip(Global.IDC_btnFastForward));
             }
         }
 
@@ -700,7 +700,7 @@ namespace DvTelPlayer
                         // the pickers from "goto", then replay. Any other value ends the process
                         // with exit code 1. Environment.Exit bypasses FormClosing and its minimise
                         // logic.
-                        if (m.LParam.ToInt32() == 1)
+                        if (m.LParam.ToInt32() == Global.VIEWER_MODE_PLAYBACK)
                         {
                             Global.ParseCommandLine("message");
                             this.InitUIParameter();

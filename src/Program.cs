@@ -78,17 +78,17 @@ namespace DvTelPlayer
                         int mode;
                         if (Global.param["mode"].ToString() == "livemode")
                         {
-                            mode = 0;
+                            mode = Global.VIEWER_MODE_LIVE;
                         }
                         else
                         {
-                            mode = 1;
+                            mode = Global.VIEWER_MODE_PLAYBACK;
                         }
 
                         // Message 1124 goes to the running window with wParam 0 and lParam 0 for
                         // live or 1 for playback; the full command line is read back from the
                         // param file written above.
-                        int result = SendMessage((int)frmHandle, 1124, 0, mode);
+                        int result = SendMessage((int)frmHandle, Global.WM_CAMERA, 0, mode);
 
                         // A nonzero reply means the running window took the request, so this
                         // process exits; a zero reply, or no window found, falls through and opens
