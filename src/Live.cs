@@ -174,10 +174,6 @@ namespace DvTelPlayer
 
         private void SceneStatusChanged(IDvtelSystemId sender, IConfigurationEntity entity, IEventsApiArgs args)
         {
-            if (entity is IDvtelEventEntity)
-            {
-                IDvtelEventEntity alert = (IDvtelEventEntity)entity;
-            }
         }
 
         /// <summary>
@@ -1070,7 +1066,6 @@ namespace DvTelPlayer
                 int cell = cells[0];
                 cells.RemoveAt(0);
 
-                IntPtr cellPointptr = new IntPtr(cell);
                 ModifyRegistry myRegistry = new ModifyRegistry();
                 myRegistry.SubKey = "SOFTWARE\\WELDAVIK\\DVTelViewer";
                 // A cell with no matching scene is dropped and nothing is posted, which ends the
@@ -1078,8 +1073,7 @@ namespace DvTelPlayer
                 if (cell < m_videoInScenes.Count)
                 {
                     myRegistry.Write("Camera", m_videoInScenes.Values[cell].Name);
-                    IntPtr lparam = new IntPtr(cell);
-                    PostMessage(this.Handle, Global.WM_PLAY, cellPointptr, lparam);
+                    PostMessage(this.Handle, Global.WM_PLAY, new IntPtr(cell), new IntPtr(cell));
                 }
 
             }

@@ -47,12 +47,6 @@ namespace DvTelPlayer
 
         protected LoginManager()
         {
-            System.Type[] types = new System.Type[]
-                          {
-                              typeof (IAdministrationAPI),
-                              typeof (IEventsAPI)
-                          };
-
             // Stays subscribed for the singleton's lifetime, so every system logout is forwarded
             // to LoggedOut.
             DvtelSystemsManagerProvider.Instance.DvtelSystemsManager.DvtelSystemWasLoggedOut += new DvtelSystemWasLoggedOutHandler(OnDvtelSystemWasLoggedOut);

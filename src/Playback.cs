@@ -183,13 +183,11 @@ namespace DvTelPlayer
                 if (this.firsttime)
                 {
                     archiveClip.EndTime = ((DateTime)Global.param["until"]).ToUniversalTime();
-                    DateTime endTime = (DateTime)Global.param["until"];
                     this.firsttime = false;
                 }
                 else
                 {
                     archiveClip.EndTime = DateTime.UtcNow;
-                    DateTime endTime = DateTime.Now;
                 }
 
                 IPlayerAPI playbackAPI = LoginManager.Instance.DvtelSystem.GetAPI<IPlayerAPI>();
@@ -203,7 +201,7 @@ namespace DvTelPlayer
                 this.changing = true;
                 this.sdSpeed.Value = 1;
                 this.changing = false;
-                this.Log("Playing from " + startTime.ToString("yyyy-MM-dd HH:mm:ss") + " on channel " + ((int)(i + 1)).ToString() + "...");
+                this.Log("Playing from " + startTime.ToString("yyyy-MM-dd HH:mm:ss") + " on channel " + (i + 1).ToString() + "...");
             }
             catch (Exception ex)
             {
@@ -444,11 +442,7 @@ namespace DvTelPlayer
             {
                 if (this.InvokeRequired)
                 {
-                    ThreadStart ts = null;
-                    if (ts == null)
-                    {
-                        ts = delegate() { AsynInitialize(hostname, user, password); };
-                    }
+                    ThreadStart ts = delegate() { AsynInitialize(hostname, user, password); };
                     this.BeginInvoke(ts);
                     return;
                 }
@@ -499,11 +493,7 @@ namespace DvTelPlayer
         {
             if (this.InvokeRequired)
             {
-                ThreadStart ts = null;
-                if (ts == null)
-                {
-                    ts = delegate() { ChangeCursorToArrow(); };
-                }
+                ThreadStart ts = delegate() { ChangeCursorToArrow(); };
                 this.ss.BeginInvoke(ts);
                 return;
             }
@@ -609,11 +599,7 @@ namespace DvTelPlayer
             // Switch to UI thread
             if (this.InvokeRequired)
             {
-                ThreadStart ts = null;
-                if (ts == null)
-                {
-                    ts = delegate() { controller_NewKeyFrame(controller, id); };
-                }
+                ThreadStart ts = delegate() { controller_NewKeyFrame(controller, id); };
                 // Any control created on the UI thread can marshal the call. The status strip is
                 // used for that.
                 this.ss.BeginInvoke(ts);

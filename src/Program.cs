@@ -47,8 +47,8 @@ namespace DvTelPlayer
                     throw new Exception("You inputted an invalid camera number,please input the number in [1,16]!");
                 }
 
-                // The same key is tested twice, so only an empty user is rejected here.
-                if (string.IsNullOrEmpty((string)(Global.param["user"])) || string.IsNullOrEmpty((string)(Global.param["user"])))
+                // Only an empty user is rejected here; an empty password is allowed.
+                if (string.IsNullOrEmpty((string)Global.param["user"]))
                 {
                     throw new Exception("Invalid username or password!");
                 }
@@ -101,15 +101,7 @@ namespace DvTelPlayer
                     }
                 }
 
-                bool isMin;
-                if ((bool)Global.param["mini"])
-                {
-                    isMin = true;
-                }
-                else
-                {
-                    isMin = false;
-                }
+                bool isMin = (bool)Global.param["mini"];
 
                 //This Sdk init command line is for contrl authenticate from vsis server to the other servers
                 LoginManager.InitDVTelSDK();
@@ -138,15 +130,14 @@ namespace DvTelPlayer
                         {
                             throw new Exception("You inputted an invalid until time,please input the time in the format of 'yyyy-MM-dd-HH-mm-ss'!");
                         }
-                        Playback pbBack = new Playback();
-                        Application.Run(pbBack);
+                        Application.Run(new Playback());
 
                     }
 
                     mf.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
                     // Convert.ToInt16 throws on a non-numeric value, which lands in the catch
                     // below and exits with -1.
-                    bSwitch = Convert.ToInt16(mf.Read("SWITCH")) == 1 ? true : false;
+                    bSwitch = Convert.ToInt16(mf.Read("SWITCH")) == 1;
 
                 } while (bSwitch);
 

@@ -106,7 +106,7 @@ namespace DvTelPlayer
         /// </summary>
         private void controller_NewKeyFrame(IController controller, Guid id)
         {
-            ((IStreamController)((IVideoController)controller)).FirstFrameReady -= new FirstFrameDelegate(controller_NewKeyFrame);
+            ((IStreamController)controller).FirstFrameReady -= new FirstFrameDelegate(controller_NewKeyFrame);
             SetControllerControl();            
         }
 
