@@ -51,7 +51,7 @@ namespace DvTelPlayer
         
         public const int IDR_btnPrev = 1030;
         public const int IDR_btnNext = 1031;
-        public const int IDR_btnVedio = 1032;
+        public const int IDR_btnVideo = 1032;
 
         /// <summary>
         /// Fills Global.param from the process command line ("console") or else from a fixed

@@ -678,14 +678,14 @@ namespace DvTelPlayer
         }
 
         /// <summary>
-        /// Runs AsynInitialize through the delegate's BeginInvoke. AsynInitialize then moves itself
+        /// Runs AsyncInitialize through the delegate's BeginInvoke. AsyncInitialize then moves itself
         /// back to the UI thread.
         /// </summary>
         public void Connect()
         {
             Log("Connecting to server...");
 
-            m_loginDelegate = new loginDelegate(AsynInitialize);
+            m_loginDelegate = new loginDelegate(AsyncInitialize);
             m_loginDelegate.BeginInvoke((String)Global.param["ip"],
                 (String)Global.param["user"],
                 (String)Global.param["password"], null, null);
@@ -697,7 +697,7 @@ namespace DvTelPlayer
         /// If the SDK is already set up, it waits five seconds with messages pumped before logging
         /// in again.
         /// </summary>
-        private void AsynInitialize(String hostname, string user, string password)
+        private void AsyncInitialize(String hostname, string user, string password)
         {
             try
             {
@@ -705,7 +705,7 @@ namespace DvTelPlayer
                 {
                     MethodInvoker del = delegate
                     {
-                        AsynInitialize(hostname, user, password);
+                        AsyncInitialize(hostname, user, password);
                     };
                     this.BeginInvoke(del);
                     return;
@@ -914,20 +914,20 @@ namespace DvTelPlayer
                 Thread.Sleep(1000);
                 Log("playing channel: " + camera);
 
-                int choosen = 0;
+                int chosen = 0;
                 for (int i = 0; i < m_videoInScenes.Count; i++)
                 {
                     if(m_videoInScenes[i].Name.Contains(camera))
                     {
-                        choosen = i;
+                        chosen = i;
                         break;
                     }
                 }
 
-                if (choosen == m_videoInScenes.Count)
-                    choosen = 0;
+                if (chosen == m_videoInScenes.Count)
+                    chosen = 0;
 
-                IDisplayableEntity entity = m_videoInScenes[choosen] as IDisplayableEntity;
+                IDisplayableEntity entity = m_videoInScenes[chosen] as IDisplayableEntity;
                 IPlayerAPI playerAPI = LoginManager.Instance.DvtelSystem.GetAPI<IPlayerAPI>();
                 IStreamController controller = (IStreamController)playerAPI.CreateController(entity);
 
@@ -1025,11 +1025,11 @@ namespace DvTelPlayer
             // Tiles are matched by scene Id. If the same scene sits in several tiles, only the
             // first one gets the video.
             TilePanel tile = null; //Find associated tile
-            foreach (TilePanel ll in picLive.Controls)
+            foreach (TilePanel candidate in picLive.Controls)
             {
-                if (ll.Entity.Id == controller.Scene.Id)
+                if (candidate.Entity.Id == controller.Scene.Id)
                 {
-                    tile = ll; break;
+                    tile = candidate; break;
                 }
             }
 
@@ -1132,9 +1132,9 @@ namespace DvTelPlayer
                     case Global.WM_CAMERA:
                         if (m.LParam.ToInt32() == Global.VIEWER_MODE_LIVE)
                         {
-                            ModifyRegistry Registry = new ModifyRegistry();
-                            Registry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
-                            txtCamera.Text = Registry.Read("Camera");
+                            ModifyRegistry ddsRegistry = new ModifyRegistry();
+                            ddsRegistry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
+                            txtCamera.Text = ddsRegistry.Read("Camera");
                             m.Result = new IntPtr(1);
                         }
                         else

@@ -426,8 +426,8 @@ namespace DvTelPlayer
         public void Connect()
         {
             this.Log("Connecting to server...");
-            this.m_loginDelegate = new loginDelegate(this.AsynInitialize);
-            // Connect returns at once. AsynInitialize runs on a pool thread and immediately
+            this.m_loginDelegate = new loginDelegate(this.AsyncInitialize);
+            // Connect returns at once. AsyncInitialize runs on a pool thread and immediately
             // re-posts itself to the UI thread, so Login is called there.
             this.m_loginDelegate.BeginInvoke((string)Global.param["ip"],
                 (string)Global.param["user"],
@@ -436,13 +436,13 @@ namespace DvTelPlayer
         }
 
 
-        private void AsynInitialize(string hostname, string user, string password)
+        private void AsyncInitialize(string hostname, string user, string password)
         {
             try
             {
                 if (this.InvokeRequired)
                 {
-                    ThreadStart ts = delegate() { AsynInitialize(hostname, user, password); };
+                    ThreadStart ts = delegate() { AsyncInitialize(hostname, user, password); };
                     this.BeginInvoke(ts);
                     return;
                 }
@@ -727,9 +727,9 @@ namespace DvTelPlayer
 
             // A missing value converts to 0. A non-numeric value throws. Unless SWITCH is 1,
             // closing a visible window only minimises it; closing while minimised proceeds.
-            bool minibox = Convert.ToInt16(setting) == 1;
+            bool switchRequested = Convert.ToInt16(setting) == 1;
 
-            if (this.WindowState != FormWindowState.Minimized && !minibox)
+            if (this.WindowState != FormWindowState.Minimized && !switchRequested)
             {
                 e.Cancel = true;
                 this.WindowState = FormWindowState.Minimized;

@@ -53,9 +53,9 @@ namespace DvTelPlayer
                     throw new Exception("Invalid username or password!");
                 }
 
-                ModifyRegistry mf = new ModifyRegistry();
-                mf.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
-                mf.Write("Camera", Global.param["camera"]);
+                ModifyRegistry registry = new ModifyRegistry();
+                registry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
+                registry.Write("Camera", Global.param["camera"]);
 
                 //限制一个DvTelPlayer进程in single模式，跨进程查找single app窗体句柄.
                 if ((bool)Global.param["single"])
@@ -110,10 +110,10 @@ namespace DvTelPlayer
                 do
                 {
                     //play in same process when single process attribute selected.
-                    mf.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
+                    registry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
                     // SWITCH is reset to 0 before each window runs, so the loop repeats only if
                     // that window sets it to 1 while open.
-                    mf.Write("SWITCH", "0");
+                    registry.Write("SWITCH", "0");
                     if (Global.param["mode"].ToString() == "livemode")
                     {
                         Application.Run(new Live() { Minimized = isMin });
@@ -134,10 +134,10 @@ namespace DvTelPlayer
 
                     }
 
-                    mf.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
+                    registry.SubKey = "SOFTWARE\\DDS\\DVTelViewer";
                     // Convert.ToInt16 throws on a non-numeric value, which lands in the catch
                     // below and exits with -1.
-                    bSwitch = Convert.ToInt16(mf.Read("SWITCH")) == 1;
+                    bSwitch = Convert.ToInt16(registry.Read("SWITCH")) == 1;
 
                 } while (bSwitch);
 
